@@ -115,7 +115,7 @@ public class ListHandler : MonoBehaviour
                 UpgradeButton upgrade = upgradeButtonList[i];
 
                 //Make sure to update only the value type upgrades.
-                if(upgrade.GetUpgradeObject().increaseType == IncreaseType.value)
+                if(upgrade.GetUpgradeObject().increaseType == GameManager.IncreaseType.Additive)
                 {
                     upgrade.UpdateValue();
                 }
@@ -143,7 +143,7 @@ public class ListHandler : MonoBehaviour
             upgradeObjectList[i].bought = false;
 
             //Reset the starting locked/unlocked upgrades.
-            if(upgradeObjectList[i].group != GameManager.UpgradeGroup.starting)
+            if(upgradeObjectList[i].group != GameManager.UpgradeGroup.Basic)
             {
                 upgradeObjectList[i].available = false;
             }

@@ -80,7 +80,7 @@ public class StatsHandler : MonoBehaviour
         int idlePushStrength = gameManager.GetIdlePushStrength();
         idlePushStrengthText.text = "Idle pushers' strength: " + idlePushStrength;
 
-        int resistance = gameManager.GetSquareResistance();
+        float resistance = gameManager.GetSquareResistance();
         squareResistanceText.text = "Square resistance: " + resistance;
 
         int spectators = gameManager.GetSpectators();
@@ -100,7 +100,7 @@ public class StatsHandler : MonoBehaviour
     /// </summary>
     public void UpdateRPMStats()
     {
-        int rotationsPerMinute = gameManager.GetRotationsPerMinute();
+        float rotationsPerMinute = gameManager.GetRotationsPerMinute();
         string rotationsPerMinuteString = rotationsPerMinute.ToString("N0");
 
         rotationsPerMinuteText.text = "Rotations per minute: " + rotationsPerMinuteString;

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The game runs on one static engine, so tests play one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays through the start's command function, on a save file of its own.
+/// </summary>
+public abstract class Play : IDisposable
+{
+    private readonly string save = Path.GetTempFileName();
+
+    protected Play()
+    {
+        PlayerPrefs.file = save;
+    }
+
+    public void Dispose() => File.Delete(save);
+
+    /// <summary>
+    /// Starts the program, as a player does; again for a restart.
+    /// </summary>
+    protected static void Start(params string[] args) => Player.Begin(args);
+
+    protected static string Do(params string[] commands) => string.Concat(commands.Select(Player.Command));
+
+    /// <summary>
+    /// The upgrades in view, in shop order.
+    /// </summary>
+    protected static string[] Shop() => Regex.Matches(Do("show Shop"), "  Name \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
+}
