@@ -204,9 +204,9 @@ public class GameManager : MonoBehaviour
     #region Update Values
     private void UpdateMoney(int amount)
     {
-        // Money can still go over maxMoney by the last amount added, and the check also blocks the
-        // cost deduction once money reaches that cap.
-        if(money < maxMoney)
+        // Earnings stop once money reaches maxMoney (it can still go over by the last amount added);
+        // spending always goes through.
+        if(money < maxMoney || amount < 0)
         {
             money += amount;
             moneyText.text = "<color=#00e0ff>Money: </color>" + money.ToString("N0") + " $";
@@ -340,8 +340,6 @@ public class GameManager : MonoBehaviour
             if (!isLoading)
             {
                 audioController.PlaySpendMoneySound();
-                saveManager.SaveUpgrade(upgrade);
-                saveManager.SaveGame();
 
                 if (upgrade.cost > 0)
                 {
@@ -349,6 +347,10 @@ public class GameManager : MonoBehaviour
                     string text = "<color=#ff0000>-" + upgrade.cost.ToString("N0") + " $</color>";
                     CreateMoneyEffect(moneyText.transform, MoneyEffect.Direction.Down, text);
                 }
+
+                // Saved after the cost is taken, so the save holds the money that is left.
+                saveManager.SaveUpgrade(upgrade);
+                saveManager.SaveGame();
             }
 
             if (upgrade.unlocksUpgrades)

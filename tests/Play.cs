@@ -27,6 +27,19 @@ public abstract class Play : IDisposable
     /// </summary>
     protected static void Start(params string[] args) => Player.Begin(args);
 
+    /// <summary>
+    /// A save as the game writes it, with this much money and these upgrade ids bought.
+    /// </summary>
+    protected static void Save(int money, params int[] upgrades)
+    {
+        PlayerPrefs.SetString("SavedData", "data");
+        PlayerPrefs.SetInt("Money", money);
+        foreach (int id in upgrades)
+        {
+            PlayerPrefs.SetInt("Upgrade_" + id, 1);
+        }
+    }
+
     protected static string Do(params string[] commands) => string.Concat(commands.Select(Player.Command));
 
     /// <summary>
