@@ -187,7 +187,7 @@ public static class Player
             case Animator animator when animator.plays > 0: return " animation " + animator.state + " (" + animator.plays + " played)";
             case ParticleSystem particles when particles.plays > 0: return " effect (" + particles.plays + " played)";
             case Transform t:
-                Vector3 p = t.position, r = t.eulerAngles, s = t.localScale;
+                Vector3 p = t.localPosition, r = t.eulerAngles, s = t.localScale;
                 return (p.x != 0 || p.y != 0 || p.z != 0 ? " position " + Numbers(p.x, p.y, p.z) : "")
                     + (r.x != 0 || r.y != 0 || r.z != 0 ? " rotation " + Numbers(r.x, r.y, r.z) : "")
                     + (s.x != 1 || s.y != 1 || s.z != 1 ? " scale " + Numbers(s.x, s.y, s.z) : "");
@@ -221,6 +221,6 @@ public static class Player
     private static bool Hittable(GameObject go) => Up(go).All(o => o.GetComponent<CanvasGroup>() is not { blocksRaycasts: false });
 
     private static string Numbers(params float[] values) =>
-        values.Length == 1 ? Math.Round(values[0], 2).ToString(CultureInfo.InvariantCulture)
-        : "(" + string.Join(", ", values.Select(v => Math.Round(v, 2).ToString(CultureInfo.InvariantCulture))) + ")";
+        values.Length == 1 ? Math.Round(values[0], 3).ToString(CultureInfo.InvariantCulture)
+        : "(" + string.Join(", ", values.Select(v => Math.Round(v, 3).ToString(CultureInfo.InvariantCulture))) + ")";
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -5,6 +6,47 @@ using Xunit;
 /// </summary>
 public class ShopRuleTests : Play
 {
+    [Fact]
+    public void AButtonDimsAgainWhenMoneyFallsBelowItsCost()
+    {
+        Save(30);
+        Start();
+
+        Do("click Strong arms");
+
+        Assert.Contains("alpha 0.4", Do("show Better shovel"));
+    }
+
+    [Fact]
+    public void ASpectatorUpgradeUnlocksAtItsRotations()
+    {
+        PlayerPrefs.SetInt("Rotations", 2);
+        PlayerPrefs.SetFloat("CurrentAngle", 359.7f);
+        Save(0);
+        Start();
+        Assert.Contains("alpha 0.4", Do("show First fans"));
+
+        Do("press Push", "release Push");
+
+        string fans = Do("show First fans");
+        Assert.DoesNotContain("alpha", fans);
+        Assert.Contains("Cost \"Unlock\"", fans);
+        Do("click First fans");
+        Assert.Equal("Spectators\n  Spectator 1\n  Spectator 2\n", Do("show Spectators"));
+    }
+
+    [Fact]
+    public void AMultiplierRefreshesOnlyTheAdditiveLabels()
+    {
+        Save(3000, 15, 20);
+        Start();
+
+        Do("click Double shifts");
+
+        Assert.Contains("Value \"Work money +2$\"", Do("show Better shovel"));
+        Assert.Contains("Value \"Idle push strength x2\"", Do("show Pusher union"));
+    }
+
     [Fact]
     public void SpendingAtTheMoneyCapIsCharged()
     {
