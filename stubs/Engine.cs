@@ -66,8 +66,9 @@ namespace UnityEngine
             {
                 Guard(input);
             }
+            // Behaviours added during Update are not started yet; destroys wait for the end of the frame.
             int count = behaviours.Count;
-            for (int i = 0; i < count && i < behaviours.Count; i++)
+            for (int i = 0; i < count; i++)
             {
                 MonoBehaviour b = behaviours[i];
                 if (b.started && b.isActiveAndEnabled)
