@@ -220,11 +220,11 @@ public class OptionsHandler : MonoBehaviour
 
     public void InputSoundVolume(string value)
     {
-        // An empty field keeps the previous volume and shows it again.
-        if (value.Length > 0)
+        // An empty field, or one that holds no whole number that fits an int, keeps the previous
+        // volume and shows it again.
+        if (value.Length > 0 && int.TryParse(value, out int num))
         {
             //Get and check input value.
-            int num = int.Parse(value);
 
             // Clamps the typed value to the 0 to 100 range.
             if (num > 100) num = 100;
@@ -291,10 +291,9 @@ public class OptionsHandler : MonoBehaviour
 
     public void InputMusicVolume(string value)
     {
-        if (value.Length > 0)
+        if (value.Length > 0 && int.TryParse(value, out int num))
         {
             //Get and check input value.
-            int num = int.Parse(value);
 
             if (num > 100) num = 100;
 
