@@ -117,12 +117,15 @@ public class UpgradeDetails : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes only the additive-style text whose numbers depend on multipliers. It switches on
-    /// type alone, so a multiplicative upgrade of these types gets its "x" label replaced with "+"
-    /// text.
+    /// Refreshes only the additive-style text whose numbers depend on multipliers; a
+    /// multiplicative upgrade keeps its "x" label.
     /// </summary>
     public void UpdateValue()
     {
+        if (upgradeObject.increaseType != GameManager.IncreaseType.Additive)
+        {
+            return;
+        }
         switch (upgradeObject.type)
         {
             case GameManager.UpgradeType.ActiveWorkMoney:

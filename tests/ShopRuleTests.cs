@@ -45,6 +45,14 @@ public class ShopRuleTests : Play
 
         Assert.Contains("Value \"Work money +2$\"", Do("show Better shovel"));
         Assert.Contains("Value \"Idle push strength x2\"", Do("show Pusher union"));
+
+        // Refreshed on its own, a multiplier keeps its label too.
+        Transform content = Object.FindObjectOfType<ListHandler>().content;
+        for (int i = 0; i < content.childCount; i++)
+        {
+            content.GetChild(i).GetComponent<UpgradeButton>().UpdateValue();
+        }
+        Assert.Contains("Value \"Idle push strength x2\"", Do("show Pusher union"));
     }
 
     [Fact]
