@@ -112,12 +112,12 @@ public class ListHandler : MonoBehaviour
 
             for (int i = 0; i < count; i++)
             {
-                UpgradeButton upgrade = upgradeButtonList[i];
+                UpgradeButton upgradeButton = upgradeButtonList[i];
 
                 //Make sure to update only the value type upgrades.
-                if(upgrade.GetUpgradeObject().increaseType == GameManager.IncreaseType.Additive)
+                if(upgradeButton.GetUpgradeObject().increaseType == GameManager.IncreaseType.Additive)
                 {
-                    upgrade.UpdateValue();
+                    upgradeButton.UpdateValue();
                 }
             }
         }

@@ -86,13 +86,13 @@ public class StatsHandler : MonoBehaviour
         int spectators = gameManager.GetSpectators();
         spectatorsText.text = "Number of spectators: " + spectators;
 
-        int tier = gameManager.GetMoneyPerSpectator();
-        string tierString = tier.ToString("N0");
-        moneyPerSpectatorText.text = "Money per spectator: " + tierString + " $";
+        int moneyPerSpectator = gameManager.GetMoneyPerSpectator();
+        string moneyPerSpectatorString = moneyPerSpectator.ToString("N0");
+        moneyPerSpectatorText.text = "Money per spectator: " + moneyPerSpectatorString + " $";
 
-        int rotationClick = gameManager.GetMoneyPerRotation();
-        string rotationClickString = rotationClick.ToString("N0");
-        moneyPerRotationText.text = "Total money per rotation: " + rotationClickString + " $";
+        int moneyPerRotation = gameManager.GetMoneyPerRotation();
+        string moneyPerRotationString = moneyPerRotation.ToString("N0");
+        moneyPerRotationText.text = "Total money per rotation: " + moneyPerRotationString + " $";
     }
 
     /// <summary>
