@@ -304,8 +304,7 @@ public class GameManager : MonoBehaviour
         {
             // An upgrade type that is missing from the switch for its increase kind has no effect
             // on the values.
-            IncreaseType type = upgrade.increaseType;
-            switch (type)
+            switch (upgrade.increaseType)
             {
                 case IncreaseType.Additive:
                     switch (upgrade.type)
