@@ -41,9 +41,9 @@ public class SaveManager : MonoBehaviour
 
         // Sound flags are stored inverted: 0 means enabled and 1 means disabled. A missing key
         // therefore reads as enabled.
-        optionsHandler.SetMoneySoundEnabled(PlayerPrefs.GetInt("MoneySoundEnabled", 0) != 0 ? false : true);
-        optionsHandler.SetRotationSoundEnabled(PlayerPrefs.GetInt("RotationSoundEnabled", 0) != 0 ? false : true);
-        optionsHandler.SetButtonSoundEnabled(PlayerPrefs.GetInt("ButtonSoundEnabled", 0) != 0 ? false : true);
+        optionsHandler.SetMoneySoundEnabled(PlayerPrefs.GetInt("MoneySoundEnabled", 0) == 0);
+        optionsHandler.SetRotationSoundEnabled(PlayerPrefs.GetInt("RotationSoundEnabled", 0) == 0);
+        optionsHandler.SetButtonSoundEnabled(PlayerPrefs.GetInt("ButtonSoundEnabled", 0) == 0);
     }
 
     public void SaveGame()
@@ -90,9 +90,9 @@ public class SaveManager : MonoBehaviour
         optionsHandler.SetSoundVolume(PlayerPrefs.GetInt("SoundVolume", 100));
         optionsHandler.SetMusicVolume(PlayerPrefs.GetInt("MusicVolume", 100));
 
-        optionsHandler.SetMoneySoundEnabled(PlayerPrefs.GetInt("MoneySoundEnabled", 0) != 0 ? false : true);
-        optionsHandler.SetRotationSoundEnabled(PlayerPrefs.GetInt("RotationSoundEnabled", 0) != 0 ? false : true);
-        optionsHandler.SetButtonSoundEnabled(PlayerPrefs.GetInt("ButtonSoundEnabled", 0) != 0 ? false : true);
+        optionsHandler.SetMoneySoundEnabled(PlayerPrefs.GetInt("MoneySoundEnabled", 0) == 0);
+        optionsHandler.SetRotationSoundEnabled(PlayerPrefs.GetInt("RotationSoundEnabled", 0) == 0);
+        optionsHandler.SetButtonSoundEnabled(PlayerPrefs.GetInt("ButtonSoundEnabled", 0) == 0);
 
         //Timed stats.
         gameManager.SetHours(PlayerPrefs.GetInt("Hours", 0));
